@@ -1,0 +1,9 @@
+namespace Assets.Plugins
+{
+    /// <summary>
+    /// A part of the debug GUI that PrefsManager draws.
+    /// </summary>
+    public interface IGuiPart
+    {
+    }
+}
