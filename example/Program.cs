@@ -20,6 +20,11 @@ namespace Example
 
             var prefs = new GameObject("PrefsManager").AddComponent<PrefsManager>();
 
+            // One GUI frame, pressing the button that the second argument names.
+            GUILayout.PressedButton = args.Length > 1 ? args[1] : null;
+            prefs.gameObject.SendMessage("OnGUI");
+            Console.WriteLine();
+
             foreach (var field in typeof(PrefsManager).GetFields())
             {
                 if (!field.IsLiteral)

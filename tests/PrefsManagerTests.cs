@@ -19,6 +19,7 @@ namespace Tests
         public PrefsManagerTests()
         {
             Application.persistentDataPath = _folder;
+            GUILayout.PressedButton = null;
         }
 
         public void Dispose()
@@ -144,6 +145,51 @@ namespace Tests
             Assert.True(prefs.EmotesBlocked);
             Assert.False(prefs.LogEnabled);
             Assert.Equal(PrefsManager.DEFAULT_SERVER_KEY, prefs.GameServer);
+        }
+
+        [Fact]
+        public void PressingDisableLogTurnsItOffAndSavesIt()
+        {
+            var prefs = Start();
+            GUILayout.PressedButton = "Disable log";
+
+            prefs.gameObject.SendMessage("OnGUI");
+
+            Assert.False(prefs.LogEnabled);
+            Assert.False(Start().LogEnabled);
+        }
+
+        [Fact]
+        public void WithTheSwitcherOffNoButtonIsDrawn()
+        {
+            var prefs = Start(file: "{\"log_switcher_enabled\":false}");
+            GUILayout.PressedButton = "Disable log";
+
+            prefs.gameObject.SendMessage("OnGUI");
+
+            Assert.True(prefs.LogEnabled);
+        }
+
+        [Fact]
+        public void ARegisteredPartIsDrawn()
+        {
+            var prefs = Start();
+            var part = new CountingPart();
+            prefs.AddGuiPart(part);
+
+            prefs.gameObject.SendMessage("OnGUI");
+
+            Assert.Equal(1, part.Frames);
+        }
+
+        private class CountingPart : IGuiPart
+        {
+            public int Frames;
+
+            public void OnGUI()
+            {
+                Frames++;
+            }
         }
     }
 }

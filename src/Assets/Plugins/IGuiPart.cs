@@ -5,5 +5,6 @@ namespace Assets.Plugins
     /// </summary>
     public interface IGuiPart
     {
+        void OnGUI();
     }
 }

@@ -471,6 +471,20 @@ namespace Assets.Plugins
         }
 
         /// <summary>
+        /// Called by the engine each GUI frame: the debug switches, then each registered part.
+        /// </summary>
+        private void OnGUI()
+        {
+            GuiBoolSwitcher(LogSwitcherEnabled, "log", ref LogEnabled);
+            GuiBoolSwitcher(ReplaySwitcherEnabled, "replay", ref ReplayEnabled);
+
+            foreach (var guiPart in _guiParts)
+            {
+                guiPart.OnGUI();
+            }
+        }
+
+        /// <summary>
         /// Does nothing when enabled is false. Each click saves at once, but Save keeps only the
         /// serialized keys.
         /// </summary>
