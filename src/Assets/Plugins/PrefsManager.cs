@@ -223,11 +223,10 @@ namespace Assets.Plugins
             // ReSharper disable once EmptyGeneralCatchClause
             try
             {
-                var text = System.IO.File.ReadAllText(FileName);
-                serialized = text;
+                serialized = System.IO.File.ReadAllText(FileName);
                 // An empty file does not set ConfigFileUsed, and its empty text is what gets
                 // parsed.
-                if (!string.IsNullOrEmpty(text))
+                if (!string.IsNullOrEmpty(serialized))
                     ConfigFileUsed = true;
             }
             catch (Exception)
