@@ -403,8 +403,7 @@ namespace Assets.Plugins
             if (serializedPrefs.HasField(REQUEST_HEADERS_KEY))
             {
                 HeadersDictionary.Clear();
-                var headersDictionary = serializedPrefs[REQUEST_HEADERS_KEY];
-                foreach (var pair in headersDictionary.ToDictionary())
+                foreach (var pair in serializedPrefs[REQUEST_HEADERS_KEY].ToDictionary())
                 {
                     HeadersDictionary.Add(pair.Key, pair.Value);
                 }
