@@ -317,7 +317,7 @@ namespace Assets.Plugins
             if (serializedPrefs.HasField(GAME_SERVER_KEY))
                 GameServer = serializedPrefs[GAME_SERVER_KEY].str;
             else if (!GameServerSwitcherEnabled) 
-                GameServer = PrefsManager.DEFAULT_SERVER_KEY;
+                GameServer = DEFAULT_SERVER_KEY;
 
             if (serializedPrefs.HasField(WEB_SOCKET_TYPE_KEY))
             {
